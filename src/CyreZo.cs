@@ -4,7 +4,6 @@
 using GUIFuncLib;
 using GUIFuncLib.DataHandler;
 using GUIFuncLib.DataHandler.ZMPreferences;
-using MelsatiaGUILib;
 
 using System;
 using System.IO;

@@ -2,18 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MinCompLib;
-using DataHandler;
 using AppDataHandler;
-using BugsHandler;
-using Common2;
 
 namespace CyreZo
 {
 	public class DisplayMessage
 	{
 		private static bool blnNoButton = false;
-		private static BugsHandler.BugsHandler bugHandler = BugsHandler.BugsHandler.Instance;
+		private static BugsHandler bugHandler = BugsHandler.Instance;
 		private static SkinResources skinRef = SkinResources.GetSkin();
 		private const int LEFT_BLANK_TITLEBAR_WIDTH = 0;
 		private const int RIGHT_BLANK_TITLEBAR_WIDTH = 0;
@@ -178,7 +174,7 @@ namespace CyreZo
 			objRoundForm.BottomImage = skinRef.IMAGES_FORM_BOTTOM;
 			objRoundForm.BackColor = Color.White;
 			objRoundForm.Text = strTitle;
-			if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+			if (global::GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 				objRoundForm.TopMost = true;
 			objRoundForm.TopLevel = true;
 			objRoundForm.StartPosition = FormStartPosition.CenterScreen; 
@@ -198,7 +194,7 @@ namespace CyreZo
 			objRetForm.BackColor = Color.White;
 			objRetForm.Text = strTitle;
 			objRetForm.StartPosition = FormStartPosition.CenterScreen; 
-			if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+			if (global::GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 				objRetForm.TopMost = true;
 			return objRetForm;
 		}
@@ -619,7 +615,7 @@ namespace CyreZo
 
             // The y value is placed 65 pixels above the bottom of the form; with FORM_HEIGHT 200
             // that is 135.
-            GUIFuncLib.GUIFuncLib.initDialogImages(objMsgBoxForm, true, "SMS", MSG_TOP, objMsgBoxForm.Height - 65);
+            GUIFuncLib.initDialogImages(objMsgBoxForm, true, "SMS", MSG_TOP, objMsgBoxForm.Height - 65);
 
 			if(!blnNoButton)
 				InstShowMessageButtons(objMsgBoxForm, msgButtons);
@@ -656,7 +652,7 @@ namespace CyreZo
 			
 			DoImageAdjustments(msgIcons);
 
-			if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+			if (global::GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 				objRoundForm.TopMost = true;
 
 			return (objRoundForm.ShowDialog(form));
@@ -674,7 +670,7 @@ namespace CyreZo
 		/// <param name="intTabIndex"></param>
 		private static void InitializeButton(ImgButton objImgButton, String strText, int intButtonTop, int intButtonLeft, int intTabIndex)
 		{
-			GUIFuncLib.GUIFuncLib.initImgButton28(objImgButton);
+			GUIFuncLib.initImgButton28(objImgButton);
 
 			objImgButton.Width = BTN_WIDTH;
 			objImgButton.Height = BTN_HGT;
@@ -690,7 +686,7 @@ namespace CyreZo
 
 		private static void InstInitializeButton(RoundForm objForm, ImgButton objImgButton, String strText, int intButtonTop, int intButtonLeft, int intTabIndex)
 		{
-			GUIFuncLib.GUIFuncLib.initImgButton28(objImgButton);
+			GUIFuncLib.initImgButton28(objImgButton);
 
 			objImgButton.Width = BTN_WIDTH;
 			objImgButton.Height = BTN_HGT;
@@ -708,7 +704,7 @@ namespace CyreZo
 		private static void InstInitializeButton(RoundForm objForm, ImgButton objImgButton, String strText, 
 			int intWidth, int intButtonTop, int intButtonLeft, int intTabIndex)
 		{
-			GUIFuncLib.GUIFuncLib.initImgButton28(objImgButton);
+			GUIFuncLib.initImgButton28(objImgButton);
 
 			objImgButton.Width = intWidth;
 			objImgButton.Height = BTN_HGT;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Runtime.InteropServices;
 using System.IO;
-using ZafariGUILib;
 using System.Drawing;
 
 namespace CyreZo

@@ -10,8 +10,6 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Collections;
 using AppDataHandler;
-using CommonInterfaces;
-using ClientInterfaces;
 using System.Runtime.InteropServices;
 using System.Data;
 

@@ -2,7 +2,6 @@ using Crownwood.DotNetMagic.Menus;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Collections;
-using ZafariGUILib;
 using CyreZo;
 
 namespace CyreZo

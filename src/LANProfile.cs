@@ -1,0 +1,9 @@
+namespace CyreZo
+{
+	/// <summary>
+	/// Profile of the LAN bearers.
+	/// </summary>
+	public class LANProfile : Profile
+	{
+	}
+}
