@@ -76,16 +76,16 @@ namespace CyreZo
 				if (args.PrefixSpace > 0)
 					bounds.Offset(args.PrefixSpace * 6, 0);
 
+				// base.Paint fills the cell again, so it gets the custom fill, and the border
+				// is drawn after it.
+				base.Paint(g, bounds, source, rowNum, drawBrush, foreBrush, alignToRight);
+
 				if (args.BorderColor != System.Drawing.Color.Empty)
 				{
 					Pen p = new Pen(args.BorderColor, 2);
 					g.DrawRectangle(p, bounds);
 					p.Dispose();
 				}
-
-				// base.Paint receives the original backBrush, so it draws with the original
-				// background rather than the custom fill.
-				base.Paint(g, bounds, source, rowNum, backBrush, foreBrush, alignToRight);
 
 				//If drawBrush has been allocated -> dispose of it
 				if (args.FillColor != Color.Empty)
