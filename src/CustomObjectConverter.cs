@@ -612,9 +612,8 @@ namespace CyreZo
                 }
 
                 // A drop in Level on the following row ends this nesting depth and returns control
-                // to the caller. The bound excludes the final pair of rows, so a level drop just
-                // before the last row is not detected.
-                if (intIndex + 1 < dtSource.Rows.Count - 1 )
+                // to the caller.
+                if (intIndex + 1 < dtSource.Rows.Count )
                     if ( (int) drCurrentRow["Level"] > (int) dtSource.Rows[intIndex + 1]["Level"])
                         return;
 
