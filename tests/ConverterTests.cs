@@ -77,7 +77,7 @@ namespace CyreZo.Tests
 		{
 			DataTable dtSettings = CustomObjectConverter.ObjectToDataTable("Settings", Sample());
 			GUIFuncLib.GetDisplayProperties(dtSettings);
-			Assert.Equal(1, dtSettings.Rows.Count);
+			Assert.Single(dtSettings.Rows);
 			Assert.Equal("Cancel", dtSettings.Rows[0]["Property"]);
 			Assert.Equal(LanguageHandler.Instance.getString(Common.Cancel), dtSettings.Rows[0]["Display"]);
 		}
