@@ -297,15 +297,15 @@ namespace CyreZo.Tests
 			Form frmHost = new Form();
 			LinkLabel lnkHelp = new LinkLabel();
 			frmHost.Controls.Add(lnkHelp);
-			int intBefore = Gui.LogText().Split('\n').Length;
+			string strBefore = Gui.LogText();
 			GUIFuncLib.onHelpLinkClick(lnkHelp, EventArgs.Empty);
-			string[] arrNew = Gui.LogText().Split('\n');
-			Assert.Contains("NullReferenceException", string.Join("\n", arrNew, intBefore - 1, arrNew.Length - intBefore + 1));
+			string strAfter = Gui.LogText();
+			Assert.Contains("NullReferenceException", strAfter.Substring(strBefore.Length));
 
 			lnkHelp.Tag = "Connect";
 			GUIFuncLib.onHelpLinkClick(lnkHelp, EventArgs.Empty);
 			GUIFuncLib.ShowHelp(frmHost, "Connect");
-			Assert.Equal(arrNew.Length, Gui.LogText().Split('\n').Length);
+			Assert.Equal(strAfter, Gui.LogText());
 			frmHost.Dispose();
 		}
 
