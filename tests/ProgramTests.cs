@@ -37,9 +37,12 @@ namespace CyreZo.Tests
 		/// </summary>
 		private string Program(string strName, double dblDelay)
 		{
-			string strFile = Path.Combine(m_strFolder, strName);
-			File.WriteAllText(strFile, "#!/bin/sh\nsleep " + dblDelay + "\necho \"$(basename \"$0\") $*\" >> " + m_strRecord + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x \"" + strFile + "\"").WaitForExit();
+			// The program is put in place by another process, so no descriptor of this one that
+			// is open for writing can make its start fail as busy.
+			string strFile = Path.Combine(m_strFolder, strName), strSource = Path.GetTempFileName();
+			File.WriteAllText(strSource, "#!/bin/sh\nsleep " + dblDelay + "\necho \"$(basename \"$0\") $*\" >> " + m_strRecord + "\n");
+			System.Diagnostics.Process.Start("install", "-m 755 \"" + strSource + "\" \"" + strFile + "\"").WaitForExit();
+			File.Delete(strSource);
 			return strFile;
 		}
 
