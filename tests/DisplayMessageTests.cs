@@ -26,7 +26,7 @@ namespace CyreZo.Tests
 						strCaptions += ((ImgButton)ctlChild).Caption + " ";
 				Gui.Click(Gui.Button(frmDialog, "No"));
 			});
-			Assert.Equal(DialogResult.No, DisplayMessage.Show("Go on?", frmOwner, MessageBoxButtons.YesNoCancel));
+			Assert.Equal(DialogResult.No, DisplayMessage.Show("Go on?", frmOwner, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning));
 			Assert.Equal("Yes No Cancel ", strCaptions);
 			frmOwner.Close();
 		}
