@@ -7,13 +7,14 @@ namespace CyreZo
 	{
 		public string ItemText;
 		public string ItemValue;
-		public object ItemTag;
 
+		/// <summary>
+		/// The third argument is extra data of the caller's; the list does not use it.
+		/// </summary>
 		public FlexListItem(string strText, string strValue, object objTag)
 		{
 			ItemText = strText;
 			ItemValue = strValue;
-			ItemTag = objTag;
 		}
 
 		/// <summary>
