@@ -14,7 +14,7 @@ namespace CyreZo
 
         public const String STR_ERR_BOOL = "STR_ERR_BOOL";
         public const String STR_ERR_INT = "STR_ERR_INT";
-        public const String STR_ERR_FLOAT = "STR_ERR_BOOL";
+        public const String STR_ERR_FLOAT = "STR_ERR_FLOAT";
         public const String STR_ERR_ENUM = "STR_ERR_ENUM";
         #endregion
 
@@ -63,13 +63,11 @@ namespace CyreZo
                 {
                     try
                     {
-                        // Float and double failures throw STR_ERR_BOOL rather than STR_ERR_FLOAT,
-                        // so callers cannot tell them from a bad boolean by message.
                         ob = float.Parse(strValue);
                     }
                     catch (Exception )
                     {
-                        throw new ApplicationException(STR_ERR_BOOL);
+                        throw new ApplicationException(STR_ERR_FLOAT);
                     }
                 }
                     // Check if init value is Double: This is one alternative of int
@@ -81,7 +79,7 @@ namespace CyreZo
                     }
                     catch (Exception)
                     {
-                        throw new ApplicationException(STR_ERR_BOOL);
+                        throw new ApplicationException(STR_ERR_FLOAT);
                     }
                 }
                     // Check if init value is Enumrated: A COM list of keyword 
@@ -520,6 +518,7 @@ namespace CyreZo
         {
             // intIndex is shared with recursive calls by ref, so each nested call consumes the
             // rows it handles and the caller resumes after them.
+            int intLevel = intIndex < dtSource.Rows.Count ? (int) dtSource.Rows[intIndex]["Level"] : 0;
             while (intIndex <= dtSource.Rows.Count - 1 )
             {
                 DataRow drCurrentRow = dtSource.Rows[intIndex];
@@ -552,17 +551,14 @@ namespace CyreZo
                     }
                     else if ( typMember.Namespace == objSource.GetType().Namespace )
                     {
-                        // CreateInstance ignores the member name and builds a new instance of the
-                        // member type, passing the Value text as the single constructor argument.
-                        // That constructor must accept a string, and the result is not assigned
-                        // back to the field.
-                        objChild = typMember.InvokeMember( (string) drCurrentRow["Property"], 
+                        // Complex fields are filled in place, as complex properties are below.
+                        objChild = objSource.GetType().InvokeMember( (string) drCurrentRow["Property"], 
                                                                         BindingFlags.DeclaredOnly | 
                                                                         BindingFlags.Instance | 
                                                                         BindingFlags.Public | 
                                                                         BindingFlags.NonPublic | 
-                                                                        BindingFlags.CreateInstance, null, 
-                                                                        objSource, new object[]{ (string) drCurrentRow["Value"] });
+                                                                        BindingFlags.GetField, null, 
+                                                                        objSource, null);
                         // Moves past the header row so the recursive call starts at the first
                         // child row.
                         intIndex = intIndex + 1;
@@ -611,10 +607,10 @@ namespace CyreZo
                     }
                 }
 
-                // A drop in Level on the following row ends this nesting depth and returns control
-                // to the caller.
+                // A following row below the level this call handles (that of its first row) ends
+                // this nesting depth and returns control to the caller.
                 if (intIndex + 1 < dtSource.Rows.Count )
-                    if ( (int) drCurrentRow["Level"] > (int) dtSource.Rows[intIndex + 1]["Level"])
+                    if ( intLevel > (int) dtSource.Rows[intIndex + 1]["Level"])
                         return;
 
                 // Each iteration normally consumes one row; recursive calls have already advanced
@@ -649,6 +645,9 @@ namespace CyreZo
 
             else if (typMember.ToString() == typeof(float).ToString())
                 objValue = float.Parse(strValue);
+
+            else if (typMember.ToString() == typeof(double).ToString())
+                objValue = double.Parse(strValue);
 
             else
                 objValue = strValue;

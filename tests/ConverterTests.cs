@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using Xunit;
 
@@ -16,9 +17,13 @@ namespace CyreZo.Tests
 			public int Count;
 			public string Cancel = "";
 			public NetworkType Network;
+			public double Weight;
+			public Inner FieldChild = new Inner();
+			public ArrayList Items = new ArrayList();
 			private Inner m_objChild = new Inner();
 			public Inner Child { get { return m_objChild; } }
 			public bool Flag { get; set; }
+			public int After { get; set; }
 		}
 
 		private static Settings Sample()
@@ -27,8 +32,13 @@ namespace CyreZo.Tests
 			objSample.Count = 7;
 			objSample.Cancel = "stop";
 			objSample.Network = NetworkType.WLAN;
+			objSample.Weight = 2.25;
+			objSample.FieldChild.Text = "field";
+			objSample.Items.Add(1);
+			objSample.Items.Add(2);
 			objSample.Child.Text = "inside";
 			objSample.Flag = true;
+			objSample.After = 42;
 			return objSample;
 		}
 
@@ -39,7 +49,7 @@ namespace CyreZo.Tests
 			string strRows = "";
 			foreach (DataRow drRow in dtSettings.Rows)
 				strRows += drRow["Level"] + " " + drRow["Property"] + "=" + drRow["Value"] + "; ";
-			Assert.Equal("0 Count=7; 0 Cancel=stop; 0 Network=WLAN; 0 Child=; 1 Text=inside; 0 Flag=True; ", strRows);
+			Assert.Equal("0 Count=7; 0 Cancel=stop; 0 Network=WLAN; 0 Weight=2.25; 0 FieldChild=; 1 Text=field; 0 Items=; 1 Int32=1; 1 Int32=2; 0 Child=; 1 Text=inside; 0 Flag=True; 0 After=42; ", strRows);
 			Assert.Equal(typeof(NetworkType).AssemblyQualifiedName, dtSettings.Rows[2]["DataType"]);
 		}
 
@@ -48,14 +58,20 @@ namespace CyreZo.Tests
 		{
 			DataTable dtSettings = CustomObjectConverter.ObjectToDataTable("Settings", Sample());
 			dtSettings.Rows[0]["Value"] = "12";
-			dtSettings.Rows[4]["Value"] = "changed";
+			dtSettings.Rows[3]["Value"] = "3.5";
+			dtSettings.Rows[5]["Value"] = "edited";
+			dtSettings.Rows[10]["Value"] = "changed";
 			Settings objBack = (Settings)CustomObjectConverter.DataTableToObject(typeof(Settings), dtSettings);
 			Assert.Equal(12, objBack.Count);
 			Assert.Equal("stop", objBack.Cancel);
 			Assert.Equal(NetworkType.WLAN, objBack.Network);
+			Assert.Equal(3.5, objBack.Weight);
+			// The class-typed field is filled in place.
+			Assert.Equal("edited", objBack.FieldChild.Text);
 			Assert.Equal("changed", objBack.Child.Text);
-			// Flag comes after the nested member, at the level the nested member left.
+			// Flag and After come after the nested member and the collection's item rows.
 			Assert.True(objBack.Flag);
+			Assert.Equal(42, objBack.After);
 		}
 
 		[Fact]
@@ -68,6 +84,8 @@ namespace CyreZo.Tests
 			Assert.Equal(CustomObjectConverter.STR_ERR_BOOL, Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("yes", typeof(bool))).Message);
 			Assert.Equal(CustomObjectConverter.STR_ERR_INT, Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("4x", typeof(int))).Message);
 			Assert.Equal(CustomObjectConverter.STR_ERR_INT, Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("9999999999", typeof(int))).Message);
+			Assert.Equal("STR_ERR_FLOAT", Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("1,2,x", typeof(float))).Message);
+			Assert.Equal("STR_ERR_FLOAT", Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("1,2,x", typeof(double))).Message);
 			Assert.Equal(CustomObjectConverter.STR_ERR_ENUM, Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("gsm", typeof(NetworkType))).Message);
 			Assert.Equal(CustomObjectConverter.STR_ERR_ENUM, Assert.Throws<ApplicationException>(() => CustomObjectConverter.isValidValue("5", typeof(NetworkType))).Message);
 		}
