@@ -427,9 +427,8 @@ namespace CyreZo
             CurrencyManager source, int rowNum,
             Brush backBrush, Brush foreBrush, bool alignToRight)
         {
-            // Values in this column must be strings or null. Any other type, DBNull included,
-            // fails this cast.
-            string strSource = (string)GetColumnValueAtRow(source, rowNum);
+            // DBNull, as in a new row, and null are painted as an empty text.
+            string strSource = Convert.ToString(GetColumnValueAtRow(source, rowNum));
             Rectangle rt = bounds;
 
             g.FillRectangle(backBrush, rt);
@@ -479,17 +478,16 @@ namespace CyreZo
         {
             if (m_blnCombo)
             {
-                // This is the same cast as in Paint, so non-string values fail here too. Typed
-                // text then overrides the row value.
+                // DBNull gives an empty text, as in Paint. Typed text then overrides the row value.
                 m_cmbCtrl.Text =
-                    (string)GetColumnValueAtRow(source, rowNum);
+                    Convert.ToString(GetColumnValueAtRow(source, rowNum));
                 if (instantText != null)
                     m_cmbCtrl.Text = instantText;
             }
             else
             {
                 m_txtCtrl.Text =
-                    (string)GetColumnValueAtRow(source, rowNum);
+                    Convert.ToString(GetColumnValueAtRow(source, rowNum));
                 if (instantText != null)
                     m_txtCtrl.Text = instantText;
             }                

@@ -13,14 +13,14 @@ namespace CyreZo.Tests
 		public void ComboColumnEditsChosenCellsWithTheComboAndCommitsTheChoice()
 		{
 			DataTable dtColours = Gui.Table("Colours", new string[] { "Name", "Colour" },
-				new object[] { "sky", "Blue" }, new object[] { "grass", "Green" });
+				new object[] { "sky", "Blue" }, new object[] { "grass", "Green" }, new object[] { "soil", DBNull.Value });
 			DataGridComboBoxColumn dgcColour = new DataGridComboBoxColumn(1);
 			dgcColour.MappingName = "Colour";
 			dgcColour.Width = 120;
 			TextBox txtEditor = null;
 			dgcColour.ComboSelectControl += delegate(int intRow, int intCol, out bool blnCombo, TextBox txtSelect)
 			{
-				blnCombo = intRow == 0;
+				blnCombo = intRow != 1;
 				txtEditor = txtSelect;
 			};
 			dgcColour.ComboBoxFill += delegate(FlexComboBox cmbSource)
@@ -49,6 +49,16 @@ namespace CyreZo.Tests
 			dgGrid.CurrentCell = new DataGridCell(0, 0);
 			Gui.Pump(100);
 			Assert.Equal("Olive", dtColours.Rows[1]["Colour"]);
+
+			// An empty (DBNull) cell paints and is edited with the combo like any other.
+			dgGrid.CurrentCell = new DataGridCell(2, 1);
+			Gui.Pump(100);
+			Assert.True(dgcColour.CellComboBox.Visible);
+			Assert.Equal("", dgcColour.CellComboBox.Text);
+			dgcColour.CellComboBox.SelectedIndex = 1;
+			dgGrid.CurrentCell = new DataGridCell(0, 0);
+			Gui.Pump(100);
+			Assert.Equal("Green", dtColours.Rows[2]["Colour"]);
 			dgGrid.FindForm().Close();
 		}
 
