@@ -177,7 +177,7 @@ namespace CyreZo
                 {
                     procNetwork = new Process();
                     procNetwork.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    procNetwork.StartInfo.FileName = "nbstat.exe";
+                    procNetwork.StartInfo.FileName = "nbtstat.exe";
                     procNetwork.StartInfo.Arguments = "-R";
                     procNetwork.StartInfo.UseShellExecute = true;
                     procNetwork.StartInfo.RedirectStandardOutput = false;
@@ -185,7 +185,7 @@ namespace CyreZo
                         procNetwork.WaitForExit(7000);
                     procNetwork = new Process();
                     procNetwork.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    procNetwork.StartInfo.FileName = "nbstat.exe";
+                    procNetwork.StartInfo.FileName = "nbtstat.exe";
                     procNetwork.StartInfo.Arguments = "-RR";
                     procNetwork.StartInfo.UseShellExecute = true;
                     procNetwork.StartInfo.RedirectStandardOutput = false;
@@ -283,15 +283,14 @@ namespace CyreZo
 				    string[] arrSources = Enum.GetNames(typeof(ContactSourceType));
 				    for (int index = 0; index < arrSources.Length; index++)
 				    {
-					    // Each source is checked for action codes 500 and 800 separately. A source
-					    // supported for both gets two nodes with the same caption.
+					    // A source supported for action code 500 or 800 gets one node.
 					    if (GUIFuncLib.CheckContactSourceSupport(500, (ContactSourceType)Enum.Parse(typeof(ContactSourceType), arrSources[index])))
 					    {
 						    trnChild = new TreeNode(arrSources[index]);
 						    trnChild.Tag = arrSources[index];
 						    trnParent.Nodes.Add(trnChild);
 					    }
-					    if (GUIFuncLib.CheckContactSourceSupport(800, (ContactSourceType)Enum.Parse(typeof(ContactSourceType), arrSources[index])))
+					    else if (GUIFuncLib.CheckContactSourceSupport(800, (ContactSourceType)Enum.Parse(typeof(ContactSourceType), arrSources[index])))
 					    {
 						    trnChild = new TreeNode(arrSources[index]);
 						    trnChild.Tag = arrSources[index];
@@ -1151,9 +1150,9 @@ namespace CyreZo
 		/// <returns> Returns the indes of the item found.</returns>
 		public static int FindByTextInFlexCombo(FlexComboBox flCombo, string strValue, bool blnSelAlso)
 		{
-			// Returns 0 when no item text matches, which cannot be told apart from a match on the
-			// first item. With blnSelAlso set, the first item is then selected.
-			int ix = 0;
+			// Returns -1 when no item text matches. With blnSelAlso set, that index is assigned
+			// to SelectedIndex.
+			int ix = -1;
 
 			for (int i = 0; i < flCombo.Items.Count; i++)
 			{

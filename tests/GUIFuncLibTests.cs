@@ -83,13 +83,13 @@ namespace CyreZo.Tests
 			Assert.Equal(10, GUIFuncLib.FindByTextInFlexCombo(cmbNetworks, "CONSOLIDATED SIGNAL", false));
 			Assert.Equal(5, cmbNetworks.SelectedIndex);
 			Assert.Equal(-1, GUIFuncLib.FindByValueInFlexCombo(cmbNetworks, "CONSOLIDATED SIGNAL", false));
-			Assert.Equal(0, GUIFuncLib.FindByTextInFlexCombo(cmbNetworks, "GPRS", true));
-			Assert.Equal(0, cmbNetworks.SelectedIndex);
+			Assert.Equal(-1, GUIFuncLib.FindByTextInFlexCombo(cmbNetworks, "GPRS", true));
+			Assert.Equal(-1, cmbNetworks.SelectedIndex);
 		}
 
 		/// <summary>
 		/// A contacts plugin as the program hands it in: it supports import (500) of SIM
-		/// contacts and export (800) of phone contacts.
+		/// contacts, export (800) of phone contacts, and both of CSV contacts.
 		/// </summary>
 		private class ContactsPlugin : IGUIPlugin, IGUIPluginImpExp
 		{
@@ -99,7 +99,8 @@ namespace CyreZo.Tests
 			public bool IsContactTypeSupported(int actCode, ContactSourceType contactSourceType)
 			{
 				return (actCode == 500 && contactSourceType == ContactSourceType.SIM) ||
-					(actCode == 800 && contactSourceType == ContactSourceType.Phone);
+					(actCode == 800 && contactSourceType == ContactSourceType.Phone) ||
+					contactSourceType == ContactSourceType.CSV;
 			}
 		}
 
@@ -135,7 +136,8 @@ namespace CyreZo.Tests
 
 			TreeNode trnRoot = tvwContacts.Nodes[0];
 			Assert.Equal(LanguageHandler.Instance.getString(Common.ContactsList), trnRoot.Text);
-			Assert.Equal(2, trnRoot.Nodes.Count);
+			// SIM, Phone, and CSV once although it is supported for both codes.
+			Assert.Equal(3, trnRoot.Nodes.Count);
 			TreeNode trnSim = GUIFuncLib.GetNodeByCaption(trnRoot, "SIM");
 			ArrayList alSim = new ArrayList();
 			foreach (TreeNode trnContact in trnSim.Nodes)

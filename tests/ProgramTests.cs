@@ -120,7 +120,7 @@ namespace CyreZo.Tests
 		{
 			string strBefore = Gui.LogText();
 			GUIFuncLib.RepairNetworkConnection();
-			Assert.Equal("ipconfig.exe /renew\narp.exe -d *\nnbstat.exe -R\nnbstat.exe -RR\nipconfig.exe /flushdns\nipconfig /registerdns\n", Recorded(6));
+			Assert.Equal("ipconfig.exe /renew\narp.exe -d *\nnbtstat.exe -R\nnbtstat.exe -RR\nipconfig.exe /flushdns\nipconfig /registerdns\n", Recorded(6));
 			string strLogged = Gui.LogText().Substring(strBefore.Length);
 			Assert.Contains("Renewing IP Address...", strLogged);
 			Assert.Contains("Flushing ARP...", strLogged);
