@@ -284,7 +284,7 @@ namespace CyreZo
 
                         for (int j = 0; j < cbCollection.Count; j++)
                         { 
-                            objItem = objChild.GetType().InvokeMember( "Item" , BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic , null, objChild , new object[]{j} ) ;
+                            objItem = ((System.Collections.IList) objChild)[j];
                             Type typItem = objItem.GetType();
                             
                             if ( typItem.IsPrimitive || typItem == Type.GetType("System.String") || typItem.IsEnum )
@@ -455,7 +455,7 @@ namespace CyreZo
 
                         for (int j = 0; j < cbCollection.Count; j++)
                         { 
-                            objItem = objChild.GetType().InvokeMember( "Item" , BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic , null, objChild , new object[]{j} ) ;
+                            objItem = ((System.Collections.IList) objChild)[j];
                             Type typItem = objItem.GetType();
                             
                             if ( typItem.IsPrimitive || typItem == Type.GetType("System.String") || typItem.IsEnum )
@@ -518,7 +518,14 @@ namespace CyreZo
         {
             // intIndex is shared with recursive calls by ref, so each nested call consumes the
             // rows it handles and the caller resumes after them.
-            int intLevel = intIndex < dtSource.Rows.Count ? (int) dtSource.Rows[intIndex]["Level"] : 0;
+            int intLevel = intIndex > 0 ? (int) dtSource.Rows[intIndex - 1]["Level"] + 1 : 0;
+            // A nested member without rows of its own, such as an empty collection, leaves the
+            // next row to the caller.
+            if (intIndex < dtSource.Rows.Count && (int) dtSource.Rows[intIndex]["Level"] < intLevel)
+            {
+                intIndex = intIndex - 1;
+                return;
+            }
             while (intIndex <= dtSource.Rows.Count - 1 )
             {
                 DataRow drCurrentRow = dtSource.Rows[intIndex];
@@ -536,24 +543,22 @@ namespace CyreZo
 
                     if (typMember.IsPrimitive || typMember == Type.GetType("System.String") || typMember.IsEnum )
                     {
-                        // Leaf Value cells are cast straight to string; a DBNull cell, for example
-                        // one from a null string member, throws InvalidCastException here.
-                        string strValue = (string) drCurrentRow["Value"];
+                        // A DBNull Value cell, as from a null string member, gives null.
+                        string strValue = drCurrentRow["Value"] as string;
                         object objValue = stringToType(typMember, strValue);
 
                         objChild = objSource.GetType().InvokeMember((string) drCurrentRow["Property"], 
                                                                     BindingFlags.SetField | 
-                                                                    BindingFlags.DeclaredOnly | 
                                                                     BindingFlags.Instance |
                                                                     BindingFlags.Public |
                                                                     BindingFlags.NonPublic , 
                                                                     null, objSource , new object[] { objValue } );
                     }
-                    else if ( typMember.Namespace == objSource.GetType().Namespace )
+                    else if ( typMember.Namespace == objSource.GetType().Namespace || objSource.GetType().GetField((string) drCurrentRow["Property"]).GetValue(objSource) is System.Collections.IList )
                     {
-                        // Complex fields are filled in place, as complex properties are below.
+                        // Complex fields are filled in place, as complex properties are below, and
+                        // collection fields get their items back.
                         objChild = objSource.GetType().InvokeMember( (string) drCurrentRow["Property"], 
-                                                                        BindingFlags.DeclaredOnly | 
                                                                         BindingFlags.Instance | 
                                                                         BindingFlags.Public | 
                                                                         BindingFlags.NonPublic | 
@@ -569,21 +574,33 @@ namespace CyreZo
                 }
                 else    // If not property found, search for properties field
                 {
+                    // An item row of a collection adds its item back to the collection.
+                    if (objSource is System.Collections.IList && !((System.Collections.IList) objSource).IsFixedSize)
+                    {
+                        if (typMember.IsPrimitive || typMember == Type.GetType("System.String") || typMember.IsEnum )
+                            ((System.Collections.IList) objSource).Add(stringToType(typMember, drCurrentRow["Value"] as string));
+                        else
+                        {
+                            object objItem = Activator.CreateInstance(typMember, true);
+                            intIndex = intIndex + 1;
+                            setObjectMembers(objItem, dtSource, ref intIndex);
+                            ((System.Collections.IList) objSource).Add(objItem);
+                        }
+                    }
                     // Collection objects are excluded so item rows, whose Property holds a type
                     // name, are not matched against the collection's own properties.
-                    if (!objSource.GetType().IsSubclassOf(typeof(System.Collections.CollectionBase)) &&
+                    else if (!objSource.GetType().IsSubclassOf(typeof(System.Collections.CollectionBase)) &&
                         objSource.GetType().GetProperty((string) drCurrentRow["Property"]) != null)
                     {
                         object objChild;
 
                         if (typMember.IsPrimitive || typMember == Type.GetType("System.String") || typMember.IsEnum )
                         {
-                            string strValue = (string) drCurrentRow["Value"];
+                            string strValue = drCurrentRow["Value"] as string;
                             object objValue = stringToType(typMember, strValue);
 
                             objChild = objSource.GetType().InvokeMember((string) drCurrentRow["Property"], 
                                                                         BindingFlags.SetProperty | 
-                                                                        BindingFlags.DeclaredOnly | 
                                                                         BindingFlags.Instance |
                                                                         BindingFlags.Public |
                                                                         BindingFlags.NonPublic , 
@@ -596,7 +613,6 @@ namespace CyreZo
                             // must return a non-null object.
                             objChild = objSource.GetType().InvokeMember((string) drCurrentRow["Property"], 
                                                                         BindingFlags.GetProperty |
-                                                                        BindingFlags.DeclaredOnly |
                                                                         BindingFlags.Instance |
                                                                         BindingFlags.Public |
                                                                         BindingFlags.NonPublic , 
@@ -650,7 +666,7 @@ namespace CyreZo
                 objValue = double.Parse(strValue);
 
             else
-                objValue = strValue;
+                objValue = Convert.ChangeType(strValue, typMember);
             
             return objValue;
         }
