@@ -162,26 +162,25 @@ namespace CyreZo
         {
             if (m_blnCombo)
             {
-                m_cmbCtrl.Text = m_strOrigVal;
-
                 // Focus moves back to the grid before the editor is hidden, so keyboard focus
                 // never stays on an invisible control.
                 if (m_cmbCtrl.Focused)
                     this.DataGridTableStyle.DataGrid.Focus();
 
                 // Removing a handler that isn't attached does nothing, so Abort can run whether or
-                // not Edit attached it.
+                // not Edit attached it. It goes before the original value is put back, so that
+                // is not taken as an edit.
                 m_cmbCtrl.SelectedIndexChanged -= new EventHandler(m_cmbCtrl_SelectedIndexChanged);
+                m_cmbCtrl.Text = m_strOrigVal;
                 m_cmbCtrl.Visible = false;
             }
             else
             {
-                m_txtCtrl.Text = m_strOrigVal;
-
                 if (m_txtCtrl.Focused)
                     this.DataGridTableStyle.DataGrid.Focus();
 
                 m_txtCtrl.TextChanged -= new EventHandler(m_txtCtrl_TextChanged);
+                m_txtCtrl.Text = m_strOrigVal;
                 m_txtCtrl.Visible = false;
             }
 
@@ -276,6 +275,7 @@ namespace CyreZo
                 // editor is shown and editing never starts for that cell. DBNull gives an empty
                 // string instead.
                 string strSource = GetColumnValueAtRow(source, rowNum).ToString();
+                m_strOrigVal = strSource;
 
                 /* let the host decide if the cell currently
                  * referenced should be a combo
@@ -306,6 +306,7 @@ namespace CyreZo
                         m_cmbCtrl.Visible = true;
                         // The handler is attached only after the cell text is loaded, so loading
                         // the cell does not by itself look like a user change.
+                        m_cmbCtrl.SelectedIndexChanged -= new EventHandler(m_cmbCtrl_SelectedIndexChanged);
                         m_cmbCtrl.SelectedIndexChanged += new EventHandler(m_cmbCtrl_SelectedIndexChanged);
                         m_cmbCtrl.Focus();
                     }
@@ -331,9 +332,9 @@ namespace CyreZo
                     if (m_cmbCtrl.Visible)
                         this.DataGridTableStyle.DataGrid.Invalidate(bounds);
 
-                    // Editing is flagged on every Edit, even with no change, so the next Commit
-                    // always writes the editor's text back to the row.
-                    m_blnEditing = true;
+                    // Only typed text or a choice made in the combo flags editing, so a value that
+                    // is not in the list stays in the row when the cell is left unchanged.
+                    m_blnEditing = instantText != null;
                 }
                 else
                 {
@@ -347,6 +348,7 @@ namespace CyreZo
                         m_txtCtrl.Focus();
                         // The handler is attached before instantText is applied, so a typed first
                         // character counts as a change.
+                        m_txtCtrl.TextChanged -= new EventHandler(m_txtCtrl_TextChanged);
                         m_txtCtrl.TextChanged += new EventHandler(m_txtCtrl_TextChanged);
                     }
                     else
@@ -416,8 +418,8 @@ namespace CyreZo
             CurrencyManager source, int rowNum, bool alignToRight)
         {
             // The table style's colours are used whenever the grid calls the shorter overloads.
-            Paint(g, bounds, source, rowNum, new SolidBrush(this.DataGridTableStyle.BackColor),
-                new SolidBrush(this.DataGridTableStyle.ForeColor), alignToRight);
+            using (Brush brBack = new SolidBrush(this.DataGridTableStyle.BackColor), brFore = new SolidBrush(this.DataGridTableStyle.ForeColor))
+                Paint(g, bounds, source, rowNum, brBack, brFore, alignToRight);
         }
 
         /// <summary>

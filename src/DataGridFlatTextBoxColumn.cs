@@ -39,19 +39,18 @@ namespace CyreZo
 									bool alignToRight)
 		{			
 			// The handler can change the font, fill, border and indent in the args before
-			// painting. The event is raised without a null check, so a handler must be attached
-			// before the grid paints.
+			// painting. Without a handler the cell paints plain.
 			DataGridFlatTextBoxEventArgs args = new DataGridFlatTextBoxEventArgs(Control.DefaultFont, rowNum, this.m_intCol, 0);
 			
 			//Trigger event here to format cell at certain row,col
-			this.FormatCellEvent(this, args);
+			if (this.FormatCellEvent != null)
+				this.FormatCellEvent(this, args);
 
 			//If backBrush has been changed save it
 			System.Drawing.Brush drawBrush = backBrush;
 			if (args.FillColor != Color.Empty)
 			{
-				// A new brush is created only when a fill color is set; it is disposed only on the
-				// non-bold path, so the bold path leaves it for the finalizer.
+				// A new brush is created only when a fill color is set; both paths dispose of it.
 				drawBrush = new SolidBrush(args.FillColor);
 				//Update the property so its saved when user clicks another cell
 				this.TextBox.BackColor = args.FillColor;
@@ -68,6 +67,9 @@ namespace CyreZo
 				// Bold cells draw their text directly instead of calling base.Paint, so a null
 				// cell value throws in ToString.
 				g.DrawString(this.GetColumnValueAtRow(source,rowNum).ToString(), args.CellFont, foreBrush, bounds.X, bounds.Y);
+
+				if (args.FillColor != Color.Empty)
+					drawBrush.Dispose();
 			}
 			else
 			{

@@ -63,6 +63,13 @@ namespace CyreZo
             _keyTrapTextBox.BringToFront();
             _keyTrapTextBox.Focus();
         }
+        protected override void Abort(int rowNum)
+        {
+            // A cancelled edit is dropped, so leaving the trap box afterwards writes nothing.
+            _isEditing = false;
+            _keyTrapTextBox.Hide();
+            base.Abort(rowNum);
+        }
         protected override bool Commit(CurrencyManager dataSource, int rowNum)
         {
             if (_isEditing)

@@ -29,8 +29,8 @@ namespace CyreZo
 	{
 		/// <summary>
 		/// This maps each row number to the LinkLabel created for it. Labels are reused and moved
-		/// on repaint and are never removed, so a row keeps its label even if the data under that
-		/// row changes.
+		/// on repaint and are never removed; each repaint gives a row's label the row's current
+		/// text and item.
 		/// </summary>
 		private Hashtable m_htLinks;
 		private System.IFormatProvider m_objFormatProvider = null;
@@ -184,8 +184,7 @@ namespace CyreZo
 									bool alignToRight)
 		{
 			object objValue = this.GetColumnValueAtRow(source, rowNum);
-			// strText is only used when the label is first created; later value changes do not
-			// update an existing label's text.
+			// strText is the row's current value, for a new label and for one that is reused.
 			string strText = ((objValue == null) || (objValue == System.DBNull.Value)) ? this.NullText : objValue.ToString();
 
 			if (this.m_htLinks.Contains(rowNum))
@@ -196,6 +195,12 @@ namespace CyreZo
 					//Bounds has changed, update it
 					objLink.Bounds = bounds;
 				}
+				if (objLink.Text != strText)
+				{
+					objLink.Text = strText;
+					objLink.Links[0].Length = strText.Length;
+				}
+				objLink.Links[0].LinkData = new GridLinkData(rowNum, this.m_intCol, source.List[rowNum]);
 				// A scroll hides every label; only rows that are repainted are shown again, which
 				// keeps rows scrolled out of view from leaving labels over other cells.
 				objLink.Visible = true;
@@ -207,14 +212,16 @@ namespace CyreZo
 		protected override void SetDataGrid(System.Windows.Forms.DataGrid value)
 		{
 			base.SetDataGrid(value);
-			// Both SetDataGrid overrides subscribe to Scroll, so if both run the handler may be
-			// attached twice, which only repeats the hide.
+			// Both SetDataGrid overrides subscribe to Scroll; each removes the handler first, so it
+			// is attached once however often they run.
+			value.Scroll -= new EventHandler(DataGrid_Scroll);
 			value.Scroll += new EventHandler(DataGrid_Scroll);
 		}
 
 		protected override void SetDataGridInColumn(System.Windows.Forms.DataGrid value)
 		{
 			base.SetDataGridInColumn(value);
+			value.Scroll -= new EventHandler(DataGrid_Scroll);
 			value.Scroll += new EventHandler(DataGrid_Scroll);
 		}
 

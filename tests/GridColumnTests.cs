@@ -13,7 +13,7 @@ namespace CyreZo.Tests
 		public void ComboColumnEditsChosenCellsWithTheComboAndCommitsTheChoice()
 		{
 			DataTable dtColours = Gui.Table("Colours", new string[] { "Name", "Colour" },
-				new object[] { "sky", "Blue" }, new object[] { "grass", "Green" }, new object[] { "soil", DBNull.Value });
+				new object[] { "sky", "Blue" }, new object[] { "grass", "Green" }, new object[] { "soil", DBNull.Value }, new object[] { "plum", "Purple" });
 			DataGridComboBoxColumn dgcColour = new DataGridComboBoxColumn(1);
 			dgcColour.MappingName = "Colour";
 			dgcColour.Width = 120;
@@ -59,14 +59,24 @@ namespace CyreZo.Tests
 			dgGrid.CurrentCell = new DataGridCell(0, 0);
 			Gui.Pump(100);
 			Assert.Equal("Green", dtColours.Rows[2]["Colour"]);
+
+			// A value that is not in the list is kept when the cell is left without a choice.
+			dgGrid.CurrentCell = new DataGridCell(3, 1);
+			Gui.Pump(100);
+			Assert.True(dgcColour.CellComboBox.Visible);
+			dgGrid.CurrentCell = new DataGridCell(0, 0);
+			Gui.Pump(100);
+			Assert.Equal("Purple", dtColours.Rows[3]["Colour"]);
 			dgGrid.FindForm().Close();
 		}
 
 		[Fact]
 		public void FlatTextColumnPaintsEachCellAsItsFormatHandlerSays()
 		{
-			DataTable dtItems = Gui.Table("Items", new string[] { "Item" }, new object[] { "group" }, new object[] { "line" });
+			DataTable dtItems = Gui.Table("Items", new string[] { "Item", "Plain" }, new object[] { "group", "" }, new object[] { "line", "" });
 			DataGridFlatTextBoxColumn dgcItem = new DataGridFlatTextBoxColumn(0, "Item", "Item", 200, Color.White);
+			// A column that no handler formats paints with the grid's own colours.
+			DataGridFlatTextBoxColumn dgcPlain = new DataGridFlatTextBoxColumn(1, "Plain", "Plain", 100, Color.White);
 			string strCalls = "";
 			dgcItem.FormatCellEvent += delegate(object sender, DataGridFlatTextBoxEventArgs e)
 			{
@@ -80,9 +90,10 @@ namespace CyreZo.Tests
 					e.PrefixSpace = 2;
 				}
 			};
-			FlexDatagrid dgGrid = Gui.ShowGrid(dtItems, dgcItem);
+			FlexDatagrid dgGrid = Gui.ShowGrid(dtItems, dgcItem, dgcPlain);
 			Bitmap bmpGrid = Gui.Snapshot(dgGrid);
 			Rectangle rctLine = dgGrid.GetCellBounds(1, 0);
+			Rectangle rctPlain = dgGrid.GetCellBounds(1, 1);
 
 			Assert.Contains("0:0", strCalls);
 			Assert.Contains("1:0", strCalls);
@@ -90,6 +101,7 @@ namespace CyreZo.Tests
 			Assert.Equal(Color.FromArgb(255, 200, 0).ToArgb(), bmpGrid.GetPixel(rctLine.X + 4, rctLine.Y + rctLine.Height / 2).ToArgb());
 			Assert.Equal(Color.FromArgb(255, 200, 0).ToArgb(), bmpGrid.GetPixel(rctLine.Right - 10, rctLine.Y + rctLine.Height / 2).ToArgb());
 			Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), bmpGrid.GetPixel(rctLine.X + 12, rctLine.Y + rctLine.Height / 2).ToArgb());
+			Assert.Equal(dgGrid.TableStyles[0].AlternatingBackColor.ToArgb(), bmpGrid.GetPixel(rctPlain.X + 10, rctPlain.Y + rctPlain.Height / 2).ToArgb());
 			dgGrid.FindForm().Close();
 		}
 
@@ -119,13 +131,21 @@ namespace CyreZo.Tests
 			Gui.Pump(100);
 			Assert.Equal("new", dtNotes.Rows[0]["Note"]);
 			Assert.Equal("other", dtNotes.Rows[1]["Note"]);
+
+			// Text typed and then cancelled (as Escape does) is not written when the cell is left.
+			Gui.Raise(txtTrap, "OnKeyPress", new KeyPressEventArgs('x'));
+			txtTrap.Text = "cancelled";
+			dgGrid.EndEdit(dgcNote, 1, true);
+			dgGrid.CurrentCell = new DataGridCell(0, 0);
+			Gui.Pump(100);
+			Assert.Equal("other", dtNotes.Rows[1]["Note"]);
 			dgGrid.FindForm().Close();
 		}
 
 		[Fact]
 		public void LinkColumnRaisesLinkClickedWithTheRowColumnAndItem()
 		{
-			DataTable dtSites = Gui.Table("Sites", new string[] { "Site" }, new object[] { "alpha" }, new object[] { "beta" });
+			DataTable dtSites = Gui.Table("Sites", new string[] { "Site" }, new object[] { "alpha" }, new object[] { "beta" }, new object[] { "able" });
 			DataGridLinkColumn dgcSite = new DataGridLinkColumn(3);
 			dgcSite.MappingName = "Site";
 			dgcSite.Width = 100;
@@ -142,6 +162,21 @@ namespace CyreZo.Tests
 			Assert.Equal(1, objClicked.Row);
 			Assert.Equal(3, objClicked.Col);
 			Assert.Equal("beta", ((DataRowView)objClicked.Value)["Site"]);
+
+			// After a click on the header sorts the rows, each row's label shows that row's text
+			// and carries its item.
+			Rectangle rctSite = dgGrid.GetCellBounds(0, 0);
+			Gui.Raise(dgGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rctSite.X + 10, rctSite.Y - 5, 0));
+			Gui.Raise(dgGrid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, rctSite.X + 10, rctSite.Y - 5, 0));
+			Gui.Pump(200);
+			LinkLabel lnkFirst = null;
+			foreach (Control ctlChild in dgGrid.Controls)
+				if (ctlChild is LinkLabel && ctlChild.Bounds == dgGrid.GetCellBounds(0, 0))
+					lnkFirst = (LinkLabel)ctlChild;
+			Assert.Equal("able", lnkFirst.Text);
+			Gui.Raise(lnkFirst, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(lnkFirst.Links[0]));
+			Assert.Equal(0, objClicked.Row);
+			Assert.Equal("able", ((DataRowView)objClicked.Value)["Site"]);
 			dgGrid.FindForm().Close();
 		}
 
