@@ -455,10 +455,9 @@ namespace CyreZo
 					}
 					if(objTimerState.TimerForm != null)
 					{
-						// Close is called on a form owned by the UI thread from the timer's
-						// thread; any exception it throws is only logged, and the dialog then
-						// stays open.
-						objTimerState.TimerForm.Close();
+						// The timer runs on another thread, so Close is handed to the UI thread
+						// that owns the form.
+						objTimerState.TimerForm.BeginInvoke(new MethodInvoker(objTimerState.TimerForm.Close));
 					}
 				}
 			}
@@ -743,11 +742,11 @@ namespace CyreZo
 
 				case 3:
 					if (CustomButtons[0] != null)
-						InitializeButton(CustomButtons[0], CustomButtons[0].Caption, BTN_TOP, 186, 0);
+						InitializeButton(CustomButtons[0], CustomButtons[0].Caption, BTN_TOP, 146, 0);
 					if (CustomButtons[1] != null)
-						InitializeButton(CustomButtons[1], CustomButtons[1].Caption, BTN_TOP, 268, 1);
+						InitializeButton(CustomButtons[1], CustomButtons[1].Caption, BTN_TOP, 228, 1);
 					if (CustomButtons[2] != null)
-						InitializeButton(CustomButtons[2], CustomButtons[2].Caption, BTN_TOP, 350, 2);
+						InitializeButton(CustomButtons[2], CustomButtons[2].Caption, BTN_TOP, 310, 2);
 					break;
 			}
 		}
@@ -767,9 +766,9 @@ namespace CyreZo
 					ImgButton objCmdAbort = new ImgButton();
 					ImgButton objCmdRetry = new ImgButton();
 					ImgButton objCmdIgnore = new ImgButton();
-					InitializeButton(objCmdAbort, objLanguageManager.getString(Common.Abort), BTN_TOP, 186, 0);
-					InitializeButton(objCmdRetry, objLanguageManager.getString(Common.Retry), BTN_TOP, 268, 1);
-					InitializeButton(objCmdIgnore, objLanguageManager.getString(Common.Ignore), BTN_TOP, 350, 2);
+					InitializeButton(objCmdAbort, objLanguageManager.getString(Common.Abort), BTN_TOP, 146, 0);
+					InitializeButton(objCmdRetry, objLanguageManager.getString(Common.Retry), BTN_TOP, 228, 1);
+					InitializeButton(objCmdIgnore, objLanguageManager.getString(Common.Ignore), BTN_TOP, 310, 2);
 					break;
 
 				case "OK":
@@ -802,9 +801,9 @@ namespace CyreZo
 					ImgButton objYesButton = new ImgButton();
 					ImgButton objNoButton2 = new ImgButton();
 					ImgButton objCancelButton2 = new ImgButton();
-					InitializeButton(objYesButton, objLanguageManager.getString(Common.Yes), BTN_TOP, 186, 0);
-					InitializeButton(objNoButton2, objLanguageManager.getString(Common.No), BTN_TOP, 268, 1);
-					InitializeButton(objCancelButton2, objLanguageManager.getString(Common.Cancel), BTN_TOP, 350, 2);
+					InitializeButton(objYesButton, objLanguageManager.getString(Common.Yes), BTN_TOP, 146, 0);
+					InitializeButton(objNoButton2, objLanguageManager.getString(Common.No), BTN_TOP, 228, 1);
+					InitializeButton(objCancelButton2, objLanguageManager.getString(Common.Cancel), BTN_TOP, 310, 2);
 					break;
 
 				// default to OK
@@ -826,9 +825,9 @@ namespace CyreZo
 					ImgButton objCmdAbort = new ImgButton();
 					ImgButton objCmdRetry = new ImgButton();
 					ImgButton objCmdIgnore = new ImgButton();
-					InstInitializeButton(objForm, objCmdAbort, objLanguageManager.getString(Common.Abort), BTN_TOP, 186, 0);
-					InstInitializeButton(objForm, objCmdRetry, objLanguageManager.getString(Common.Retry), BTN_TOP, 268, 1);
-					InstInitializeButton(objForm, objCmdIgnore, objLanguageManager.getString(Common.Ignore), BTN_TOP, 350, 2);
+					InstInitializeButton(objForm, objCmdAbort, objLanguageManager.getString(Common.Abort), BTN_TOP, 146, 0);
+					InstInitializeButton(objForm, objCmdRetry, objLanguageManager.getString(Common.Retry), BTN_TOP, 228, 1);
+					InstInitializeButton(objForm, objCmdIgnore, objLanguageManager.getString(Common.Ignore), BTN_TOP, 310, 2);
 					break;
 
 				case "OK":
@@ -863,11 +862,11 @@ namespace CyreZo
 					ImgButton objYesButton = new ImgButton();
 					ImgButton objNoButton2 = new ImgButton();
 					ImgButton objCancelButton2 = new ImgButton();
-					// YesNoCancel passes BTN_WIDTH3 and places the buttons at lefts 166, 248 and
-					// 350.
-					InstInitializeButton(objForm, objYesButton, objLanguageManager.getString(Common.Yes), BTN_WIDTH3, BTN_TOP, 166, 0);
-					InstInitializeButton(objForm, objNoButton2, objLanguageManager.getString(Common.No), BTN_WIDTH3, BTN_TOP, 248, 1);
-					InstInitializeButton(objForm, objCancelButton2, objLanguageManager.getString(Common.Cancel), BTN_WIDTH3, BTN_TOP, 350, 2);
+					// YesNoCancel passes BTN_WIDTH3 and places the buttons at lefts 146, 228 and
+					// 310, so the last one ends at 390 on the 400-wide form, as single buttons do.
+					InstInitializeButton(objForm, objYesButton, objLanguageManager.getString(Common.Yes), BTN_WIDTH3, BTN_TOP, 146, 0);
+					InstInitializeButton(objForm, objNoButton2, objLanguageManager.getString(Common.No), BTN_WIDTH3, BTN_TOP, 228, 1);
+					InstInitializeButton(objForm, objCancelButton2, objLanguageManager.getString(Common.Cancel), BTN_WIDTH3, BTN_TOP, 310, 2);
 					break;
 
 				// default to OK

@@ -19,15 +19,21 @@ namespace CyreZo.Tests
 		{
 			Form frmOwner = Owner("Owner");
 			string strCaptions = "";
+			bool blnInside = true;
 			Gui.WhenDialog(frmOwner, delegate(Form frmDialog)
 			{
 				foreach (Control ctlChild in frmDialog.Controls)
 					if (ctlChild is ImgButton)
+					{
 						strCaptions += ((ImgButton)ctlChild).Caption + " ";
+						blnInside &= ctlChild.Right <= frmDialog.ClientSize.Width;
+					}
 				Gui.Click(Gui.Button(frmDialog, "No"));
 			});
 			Assert.Equal(DialogResult.No, DisplayMessage.Show("Go on?", frmOwner, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning));
 			Assert.Equal("Yes No Cancel ", strCaptions);
+			// All three buttons fit on the dialog.
+			Assert.True(blnInside);
 			frmOwner.Close();
 		}
 
@@ -74,8 +80,29 @@ namespace CyreZo.Tests
 		public void TimedDialogsCloseByThemselves()
 		{
 			Form frmOwner = Owner("Owner");
+			// The form is closed on its own thread: with cross-thread calls checked, as under a
+			// debugger on Windows, a close from the timer's thread would fail and leave it open.
+			bool blnLeftOpen = false;
+			Gui.WhenDialog(frmOwner, delegate(Form frmDialog)
+			{
+				Timer tmrGuard = new Timer();
+				tmrGuard.Interval = 5000;
+				tmrGuard.Tick += delegate { tmrGuard.Stop(); blnLeftOpen = frmDialog.Visible; frmDialog.Close(); };
+				tmrGuard.Start();
+				frmDialog.FormClosed += delegate { tmrGuard.Stop(); };
+			});
+			bool blnChecked = Control.CheckForIllegalCrossThreadCalls;
+			Control.CheckForIllegalCrossThreadCalls = true;
 			DateTime dtStart = DateTime.Now;
-			DisplayMessage.Show("Connected.", frmOwner, MessageBoxButtons.OK, MessageBoxIcon.Information, 500);
+			try
+			{
+				DisplayMessage.Show("Connected.", frmOwner, MessageBoxButtons.OK, MessageBoxIcon.Information, 500);
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = blnChecked;
+			}
+			Assert.False(blnLeftOpen);
 			Assert.InRange((DateTime.Now - dtStart).TotalSeconds, 0.4, 10);
 
 			bool blnHasButton = true;
