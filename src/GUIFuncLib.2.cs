@@ -126,14 +126,14 @@ namespace CyreZo
 		public FILETIME NotAfter;
 		public CRYPTOAPI_BLOB Subject;
 		public CERT_PUBLIC_KEY_INFO SubjectPublicKeyInfo;
-		public CRYPTOAPI_BLOB IssuerUniqueId;
-		public CRYPTOAPI_BLOB SubjectUniqueId;
+		public CRYPT_BIT_BLOB IssuerUniqueId;
+		public CRYPT_BIT_BLOB SubjectUniqueId;
 		public int cExtension;
 		/// <summary>
-		/// Read through the PtrToCertInfo pointer; cExtension gives the number of extension
-		/// entries.
+		/// Points to the array of CERT_EXTENSION entries; cExtension gives the number of
+		/// extension entries.
 		/// </summary>
-		public PCERT_EXTENSION rgExtension;
+		public IntPtr rgExtension;
 	}
 		
 	//FILETIME structure
@@ -162,7 +162,16 @@ namespace CyreZo
 	public struct CERT_PUBLIC_KEY_INFO
 	{
 		public CRYPT_ALGORITHM_IDENTIFIER Algorithm;
-		public CRYPTOAPI_BLOB PublicKey;
+		public CRYPT_BIT_BLOB PublicKey;
+	}
+		
+	//CRYPT_BIT_BLOB structure: a blob whose last byte may hold unused bits
+	[StructLayout(LayoutKind.Sequential)]
+	public struct CRYPT_BIT_BLOB
+	{
+		public int cbData;
+		public IntPtr pbData;
+		public int cUnusedBits;
 	}
 		
 	//CRYPTOAPI_BLOB structure

@@ -243,8 +243,11 @@ namespace CyreZo
 				RegistryKey registryKey;  // To grab the Microsoft Outlook Registry key
 				registryKey = Registry.ClassesRoot;
 				// Outlook counts as present if either of these two ProgID keys exists under
-				// HKEY_CLASSES_ROOT.
-				blGetOutlook = (registryKey.OpenSubKey("Outlook.Application.11") != null || registryKey.OpenSubKey("Outlook.Application.9") != null);
+				// HKEY_CLASSES_ROOT. The key found is closed again.
+				RegistryKey keyOutlook = registryKey.OpenSubKey("Outlook.Application.11") ?? registryKey.OpenSubKey("Outlook.Application.9");
+				blGetOutlook = (keyOutlook != null);
+				if (blGetOutlook)
+					keyOutlook.Close();
 				registryKey.Close();
 			}
 			catch(Exception exp)
@@ -672,7 +675,12 @@ namespace CyreZo
 					{
 						for (int intCol = 0; intCol < objDT.Columns.Count; intCol++)
 						{
-							objStreamWriter.Write(currRow[intCol]);
+							// A value holding a comma, quote or line break is quoted, with its
+							// quotes doubled, so the row keeps its columns.
+							string strCell = currRow[intCol].ToString();
+							if (strCell.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) >= 0)
+								strCell = "\"" + strCell.Replace("\"", "\"\"") + "\"";
+							objStreamWriter.Write(strCell);
 							if (intCol + 1 < objDT.Columns.Count)
 								objStreamWriter.Write(",");
 						}
@@ -767,7 +775,8 @@ namespace CyreZo
 
 				if (enmExtApp == ExternalApplications.OUTLOOK)
 					if (intLoop < prsList.Length)
-						if (prsList[intLoop].MainWindowHandle.ToInt32() > 0)
+						// A mailto: text is always started, so its message is not lost.
+						if (prsList[intLoop].MainWindowHandle.ToInt32() > 0 && !strPath.StartsWith("mailto:"))
 							GUIWin32Lib.SetForegroundWindow(prsList[intLoop].MainWindowHandle);
 						else
 						{
@@ -850,10 +859,11 @@ namespace CyreZo
 					strSB.Append("?cc=" +  strCC);
 				if (strBCC != string.Empty)
 					strSB.Append("&bcc=" +  strBCC);
+				// The subject and body are encoded, so '&', '?' and line breaks in them stay text.
 				if (strSubject != string.Empty)
-					strSB.Append("&subject="+ strSubject);
+					strSB.Append("&subject="+ Uri.EscapeDataString(strSubject));
 				if (strBody != string.Empty)
-					strSB.Append("&body="+strBody);
+					strSB.Append("&body="+Uri.EscapeDataString(strBody));
 				if (strAttachmentPath != string.Empty) //Attachment will support in single User
 					strSB.Append("&attachment="+strAttachmentPath);
 				// For example, with To "a@b", no CC and subject "Hi", the text is
@@ -869,12 +879,11 @@ namespace CyreZo
 					if (prsList[intLoop].ProcessName.ToUpper().IndexOf("MSIMN") >= 0 || prsList[intLoop].ProcessName.ToUpper().IndexOf("OUTLOOK") >= 0)
 						break;
 
-				// When a mail process is already running, it is only brought forward. The new
-				// message details are not passed to it.
+				// A mail process that is already running is brought forward, and the new message
+				// is handed over in either case.
 				if (intLoop < prsList.Length)
 					GUIWin32Lib.SetForegroundWindow(prsList[intLoop].MainWindowHandle);
-				else
-					openApp(strSB.ToString(), ExternalApplications.OUTLOOK);
+				openApp(strSB.ToString(), ExternalApplications.OUTLOOK);
 			}
 			else
 			{

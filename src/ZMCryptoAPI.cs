@@ -550,18 +550,12 @@ namespace CyreZo
 							pCertContext = (CERT_CONTEXT)System.Runtime.InteropServices.Marshal.PtrToStructure(hCert, typeof(CERT_CONTEXT));
 							certInfo = (CERT_INFO)System.Runtime.InteropServices.Marshal.PtrToStructure(pCertContext.PtrToCertInfo, typeof(CERT_INFO));
 
-							// The offsets step over fixed-size fields and pointer-sized fields of
-							// the native CERT_INFO layout to reach the extension count and array,
-							// so the arithmetic must track IntPtr.Size and yields different
-							// offsets on 32-bit and 64-bit processes.
-							IntPtr pStart = (IntPtr)((long)(pCertContext.PtrToCertInfo + 36 + 5 * (IntPtr.Size)));
-							IntPtr HddSv = (IntPtr)((long)(pStart + 28 + 5 * (IntPtr.Size)));
 							// n is the number of extensions, and start points to the first
 							// CERT_EXTENSION; both are passed to CertFindExtension together, so
-							// they must come from the same CERT_INFO.
-							int n = Marshal.ReadInt32(HddSv, 0);
-							IntPtr pExten = (IntPtr)((long)(HddSv + 4));
-							IntPtr start = Marshal.ReadIntPtr(pExten, 0);
+							// they come from the same CERT_INFO, whose marshalled layout places
+							// them for 32-bit and 64-bit processes alike.
+							int n = certInfo.cExtension;
+							IntPtr start = certInfo.rgExtension;
 							IntPtr pExtension = IntPtr.Zero;
 							IntPtr pvData = IntPtr.Zero;
 							uint cbData = 0;

@@ -243,10 +243,12 @@ namespace CyreZo.Tests
 			dtUsage.Columns.Add("bytes", typeof(int));
 			dtUsage.Rows.Add("LAN", 1200);
 			dtUsage.Rows.Add("GSM", 80);
+			dtUsage.Rows.Add("Home, \"fast\"\nline", 5);
 			string strFile = Path.Combine(Path.GetTempPath(), "cyrezo-usage-" + Guid.NewGuid().ToString("N") + ".csv");
 			GUIFuncLib.DataTableToCSV(dtUsage, strFile);
 			string nl = Environment.NewLine;
-			Assert.Equal("NETWORK,BYTES" + nl + "LAN,1200" + nl + "GSM,80" + nl, File.ReadAllText(strFile));
+			// A value with a comma, quotes or a line break is quoted, its quotes doubled.
+			Assert.Equal("NETWORK,BYTES" + nl + "LAN,1200" + nl + "GSM,80" + nl + "\"Home, \"\"fast\"\"\nline\",5" + nl, File.ReadAllText(strFile));
 			File.Delete(strFile);
 
 			GUIFuncLib.DataTableToCSV(null, strFile);

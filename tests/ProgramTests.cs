@@ -105,10 +105,22 @@ namespace CyreZo.Tests
 		public void OpenEmailHandsTheMailtoTextToTheSystem()
 		{
 			// Mono starts a mailto: text as a program found on PATH; a recorder under that name
-			// shows the text that openEmail built.
-			Program("mailto:ann@user.example?bcc=boss@user.example&subject=Logs&body=See the logs", 0);
-			GUIFuncLib.openEmail("ann@user.example", "", "boss@user.example", "Logs", "See the logs", "");
-			Assert.StartsWith("mailto:ann@user.example?bcc=boss@user.example&subject=Logs&body=See the logs", Recorded(1));
+			// shows the text that openEmail built, its subject and body encoded.
+			Program("mailto:ann@user.example?bcc=boss@user.example&subject=Logs%20%26%20notes&body=See%20the%20logs%3F%0Athanks", 0);
+			// A mail program that is already running gets the message too.
+			string strClient = Path.Combine(m_strFolder, "OUTLOOK");
+			System.Diagnostics.Process.Start("install", "-m 755 /bin/sleep \"" + strClient + "\"").WaitForExit();
+			System.Diagnostics.Process procClient = System.Diagnostics.Process.Start(strClient, "30");
+			try
+			{
+				GUIFuncLib.openEmail("ann@user.example", "", "boss@user.example", "Logs & notes", "See the logs?\nthanks", "");
+			}
+			finally
+			{
+				procClient.Kill();
+				procClient.WaitForExit();
+			}
+			Assert.StartsWith("mailto:ann@user.example?bcc=boss@user.example&subject=Logs%20%26%20notes&body=See%20the%20logs%3F%0Athanks", Recorded(1));
 
 			string strBefore = Gui.LogText();
 			GUIFuncLib.openEmail("bob@user.example", "cc@user.example", "", "", "", "");
