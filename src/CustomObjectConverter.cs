@@ -511,10 +511,10 @@ namespace CyreZo
         /// <summary>
         /// Sets the Members specified in the reference datatable to the given target object recursively.
         /// </summary>
-        /// <param name="objSource"></param>
+        /// <param name="objTarget"></param>
         /// <param name="dtSource"></param>
         /// <param name="intIndex"></param>
-        private static void setObjectMembers(object objSource, DataTable dtSource, ref int intIndex)
+        private static void setObjectMembers(object objTarget, DataTable dtSource, ref int intIndex)
         {
             // intIndex is shared with recursive calls by ref, so each nested call consumes the
             // rows it handles and the caller resumes after them.
@@ -537,7 +537,7 @@ namespace CyreZo
 
                 // GetField finds only public fields by name, and the field branch is tried before
                 // the property branch for the same name.
-                if (objSource.GetType().GetField((string) drCurrentRow["Property"] ) != null )  // Found field member for current property
+                if (objTarget.GetType().GetField((string) drCurrentRow["Property"] ) != null )  // Found field member for current property
                 {
                     object objChild;
 
@@ -547,23 +547,23 @@ namespace CyreZo
                         string strValue = drCurrentRow["Value"] as string;
                         object objValue = stringToType(typMember, strValue);
 
-                        objChild = objSource.GetType().InvokeMember((string) drCurrentRow["Property"], 
+                        objChild = objTarget.GetType().InvokeMember((string) drCurrentRow["Property"], 
                                                                     BindingFlags.SetField | 
                                                                     BindingFlags.Instance |
                                                                     BindingFlags.Public |
                                                                     BindingFlags.NonPublic , 
-                                                                    null, objSource , new object[] { objValue } );
+                                                                    null, objTarget , new object[] { objValue } );
                     }
-                    else if ( typMember.Namespace == objSource.GetType().Namespace || objSource.GetType().GetField((string) drCurrentRow["Property"]).GetValue(objSource) is System.Collections.IList )
+                    else if ( typMember.Namespace == objTarget.GetType().Namespace || objTarget.GetType().GetField((string) drCurrentRow["Property"]).GetValue(objTarget) is System.Collections.IList )
                     {
                         // Complex fields are filled in place, as complex properties are below, and
                         // collection fields get their items back.
-                        objChild = objSource.GetType().InvokeMember( (string) drCurrentRow["Property"], 
+                        objChild = objTarget.GetType().InvokeMember( (string) drCurrentRow["Property"], 
                                                                         BindingFlags.Instance | 
                                                                         BindingFlags.Public | 
                                                                         BindingFlags.NonPublic | 
                                                                         BindingFlags.GetField, null, 
-                                                                        objSource, null);
+                                                                        objTarget, null);
                         // Moves past the header row so the recursive call starts at the first
                         // child row.
                         intIndex = intIndex + 1;
@@ -575,22 +575,22 @@ namespace CyreZo
                 else    // If not property found, search for properties field
                 {
                     // An item row of a collection adds its item back to the collection.
-                    if (objSource is System.Collections.IList && !((System.Collections.IList) objSource).IsFixedSize)
+                    if (objTarget is System.Collections.IList && !((System.Collections.IList) objTarget).IsFixedSize)
                     {
                         if (typMember.IsPrimitive || typMember == Type.GetType("System.String") || typMember.IsEnum )
-                            ((System.Collections.IList) objSource).Add(stringToType(typMember, drCurrentRow["Value"] as string));
+                            ((System.Collections.IList) objTarget).Add(stringToType(typMember, drCurrentRow["Value"] as string));
                         else
                         {
                             object objItem = Activator.CreateInstance(typMember, true);
                             intIndex = intIndex + 1;
                             setObjectMembers(objItem, dtSource, ref intIndex);
-                            ((System.Collections.IList) objSource).Add(objItem);
+                            ((System.Collections.IList) objTarget).Add(objItem);
                         }
                     }
                     // Collection objects are excluded so item rows, whose Property holds a type
                     // name, are not matched against the collection's own properties.
-                    else if (!objSource.GetType().IsSubclassOf(typeof(System.Collections.CollectionBase)) &&
-                        objSource.GetType().GetProperty((string) drCurrentRow["Property"]) != null)
+                    else if (!objTarget.GetType().IsSubclassOf(typeof(System.Collections.CollectionBase)) &&
+                        objTarget.GetType().GetProperty((string) drCurrentRow["Property"]) != null)
                     {
                         object objChild;
 
@@ -599,24 +599,24 @@ namespace CyreZo
                             string strValue = drCurrentRow["Value"] as string;
                             object objValue = stringToType(typMember, strValue);
 
-                            objChild = objSource.GetType().InvokeMember((string) drCurrentRow["Property"], 
+                            objChild = objTarget.GetType().InvokeMember((string) drCurrentRow["Property"], 
                                                                         BindingFlags.SetProperty | 
                                                                         BindingFlags.Instance |
                                                                         BindingFlags.Public |
                                                                         BindingFlags.NonPublic , 
-                                                                        null, objSource , new object[] { objValue } );
+                                                                        null, objTarget , new object[] { objValue } );
                         }
                         else
                         {
                             // Complex properties are filled in place: the existing instance is
                             // fetched through its getter and its members are set, so the getter
                             // must return a non-null object.
-                            objChild = objSource.GetType().InvokeMember((string) drCurrentRow["Property"], 
+                            objChild = objTarget.GetType().InvokeMember((string) drCurrentRow["Property"], 
                                                                         BindingFlags.GetProperty |
                                                                         BindingFlags.Instance |
                                                                         BindingFlags.Public |
                                                                         BindingFlags.NonPublic , 
-                                                                        null, objSource , null );
+                                                                        null, objTarget , null );
                             intIndex = intIndex + 1;
                             setObjectMembers(objChild, dtSource, ref intIndex);
                         }

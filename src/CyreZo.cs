@@ -242,7 +242,7 @@ namespace CyreZo
 
 				
 		/// <summary>
-		/// Outlook counterpart of SendSupportSupportEmail: sends immediately to the support-logs
+		/// Outlook counterpart of SendSupportEmail: sends immediately to the support-logs
 		/// address with no attachment.
 		/// </summary>
 		public bool sendSupportMailViaOutlook(string strBody)

@@ -641,12 +641,12 @@ namespace CyreZo
     /// </summary>
     public class DataGridIconColumn : DataGridTextBoxColumn
     {
-        private CellIconDelegate cellImgDlg = null;
+        private CellIconDelegate cellIconDlg = null;
         private int column;
 
         public DataGridIconColumn(int colValue, CellIconDelegate objDelegate)
         {
-            cellImgDlg = objDelegate;
+            cellIconDlg = objDelegate;
             column = colValue;
         }
 
@@ -693,20 +693,20 @@ namespace CyreZo
             Brush foreBrush,
             bool alignToRight)
         {
-            Icon objImage;
+            Icon objIcon;
             bool blnStretch = false;
-            objImage = null;
+            objIcon = null;
 
             try
             {
-                if (cellImgDlg != null)
+                if (cellIconDlg != null)
                 {
                     // Pass the delegate back into the form to process
                     // the return value.
-                    cellImgDlg(rowNum, column, ref objImage, ref blnStretch);
+                    cellIconDlg(rowNum, column, ref objIcon, ref blnStretch);
 
                     // As in the image column, a null icon leaves the cell unpainted.
-                    if (objImage != null)
+                    if (objIcon != null)
                     {
                         // Paint the background as the default control would.
                         g.FillRectangle(backBrush, bounds);
@@ -715,20 +715,20 @@ namespace CyreZo
                         if (!blnStretch)
                         {
                             // Unscaled, so position manually.
-                            int intX = (bounds.Width - objImage.Width) / 2;
-                            int intY = (bounds.Height - objImage.Height) / 2;
+                            int intX = (bounds.Width - objIcon.Width) / 2;
+                            int intY = (bounds.Height - objIcon.Height) / 2;
                             Rectangle rectImage = new Rectangle(bounds.X + intX,
-                                bounds.Y + intY, objImage.Width, objImage.Height);
+                                bounds.Y + intY, objIcon.Width, objIcon.Height);
 
                             // The icon is drawn at native size, clipped to the rectangle. Here the
                             // rectangle is exactly the icon's size, centred as in the image
                             // column.
-                            g.DrawIconUnstretched(objImage, rectImage);
+                            g.DrawIconUnstretched(objIcon, rectImage);
                         }
                         else
                         {
                             // Stretched icons fill the whole cell.
-                            g.DrawIcon(objImage, bounds);
+                            g.DrawIcon(objIcon, bounds);
                         }
                     }
                 }

@@ -43,10 +43,10 @@ namespace CyreZo
 		private static Color clrFormBGColor = skinRef.COLORS_BACK_CONTROL;
 		private static Color clrFormBorderColor = skinRef.COLORS_BORDER_FORM;
 
-		private static Image imgInfoPath = skinRef.IMAGES_EXCLAMATION;
-		private static Image imgErrorPath = skinRef.IMAGES_ERROR;
-		private static Image imgExclamationPath = skinRef.IMAGES_EXCLAMATION;
-		private static Image imgQuestionPath = skinRef.IMAGES_QUESTION;
+		private static Image imgInfo = skinRef.IMAGES_EXCLAMATION;
+		private static Image imgError = skinRef.IMAGES_ERROR;
+		private static Image imgExclamation = skinRef.IMAGES_EXCLAMATION;
+		private static Image imgQuestion = skinRef.IMAGES_QUESTION;
 
 		private static Font fntMessage = skinRef.FONTS_DATA;
 
@@ -61,24 +61,24 @@ namespace CyreZo
 			try
 			{
 				ImgButton objButton = (ImgButton)sender; 
-				String strDestiButton = objButton.Caption.ToString().Trim(); 
+				String strCaption = objButton.Caption.ToString().Trim(); 
 
 				// Buttons are matched by their caption against the localized strings, so a caption
 				// that matches none of these leaves DialogResult unchanged. A custom button whose
 				// caption equals a standard label maps to that standard result.
-				if (strDestiButton == objLanguageManager.getString(Common.Abort))
+				if (strCaption == objLanguageManager.getString(Common.Abort))
 					objRoundForm.DialogResult = DialogResult.Abort; 
-				else if (strDestiButton == objLanguageManager.getString(Common.Retry))
+				else if (strCaption == objLanguageManager.getString(Common.Retry))
 					objRoundForm.DialogResult = DialogResult.Retry;
-				else if (strDestiButton == objLanguageManager.getString(Common.Ok))
+				else if (strCaption == objLanguageManager.getString(Common.Ok))
 					objRoundForm.DialogResult = DialogResult.OK;
-				else if (strDestiButton == objLanguageManager.getString(Common.Cancel))
+				else if (strCaption == objLanguageManager.getString(Common.Cancel))
 					objRoundForm.DialogResult = DialogResult.Cancel;
-				else if (strDestiButton == objLanguageManager.getString(Common.Ignore))
+				else if (strCaption == objLanguageManager.getString(Common.Ignore))
 					objRoundForm.DialogResult = DialogResult.Ignore;
-				else if (strDestiButton == objLanguageManager.getString(Common.Yes))
+				else if (strCaption == objLanguageManager.getString(Common.Yes))
 					objRoundForm.DialogResult = DialogResult.Yes;
-				else if (strDestiButton == objLanguageManager.getString(Common.No))
+				else if (strCaption == objLanguageManager.getString(Common.No))
 					objRoundForm.DialogResult = DialogResult.No;
 
 				objButton = null;
@@ -111,21 +111,21 @@ namespace CyreZo
 				objRootForm = (RoundForm)((ImgButton)sender).FindForm();
 
 				ImgButton objButton = (ImgButton)sender; 
-				String strDestiButton = objButton.Caption.ToString().Trim(); 
+				String strCaption = objButton.Caption.ToString().Trim(); 
 
-				if (strDestiButton == objLanguageManager.getString(Common.Abort))
+				if (strCaption == objLanguageManager.getString(Common.Abort))
 					objRootForm.DialogResult = DialogResult.Abort; 
-				else if (strDestiButton == objLanguageManager.getString(Common.Retry))
+				else if (strCaption == objLanguageManager.getString(Common.Retry))
 					objRootForm.DialogResult = DialogResult.Retry;
-				else if (strDestiButton == objLanguageManager.getString(Common.Ok))
+				else if (strCaption == objLanguageManager.getString(Common.Ok))
 					objRootForm.DialogResult = DialogResult.OK;
-				else if (strDestiButton == objLanguageManager.getString(Common.Cancel))
+				else if (strCaption == objLanguageManager.getString(Common.Cancel))
 					objRootForm.DialogResult = DialogResult.Cancel;
-				else if (strDestiButton == objLanguageManager.getString(Common.Ignore))
+				else if (strCaption == objLanguageManager.getString(Common.Ignore))
 					objRootForm.DialogResult = DialogResult.Ignore;
-				else if (strDestiButton == objLanguageManager.getString(Common.Yes))
+				else if (strCaption == objLanguageManager.getString(Common.Yes))
 					objRootForm.DialogResult = DialogResult.Yes;
-				else if (strDestiButton == objLanguageManager.getString(Common.No))
+				else if (strCaption == objLanguageManager.getString(Common.No))
 					objRootForm.DialogResult = DialogResult.No;
 
 				objButton = null;
@@ -884,7 +884,7 @@ namespace CyreZo
 		/// <param name="msgIcons"></param>
 		private static void ShowImage(MessageBoxIcon msgIcons)
 		{
-			Image imgPath = null;
+			Image imgIcon = null;
 			PictureBox pictBox = new PictureBox();
 			pictBox.Left = ICON_LEFT;
 			pictBox.Top = ICON_TOP; 
@@ -896,19 +896,19 @@ namespace CyreZo
 			{
 				case "Asterisk":
 				case "Information":
-					imgPath = imgInfoPath;
+					imgIcon = imgInfo;
 					break;
 				case "Error":
 				case "Hand":
 				case "Stop":
-					imgPath = imgErrorPath;
+					imgIcon = imgError;
 					break;
 				case "Exclamation":
 				case "Warning":
-					imgPath = imgExclamationPath;
+					imgIcon = imgExclamation;
 					break;
 				case "Question":
-					imgPath = imgQuestionPath;
+					imgIcon = imgQuestion;
 					break;
 			}
 
@@ -917,7 +917,7 @@ namespace CyreZo
 			pictBox.SizeMode = PictureBoxSizeMode.AutoSize;
 			pictBox.Width = 60;
 			pictBox.Height = 60;
-			pictBox.Image = imgPath;
+			pictBox.Image = imgIcon;
 			pictBox.Focus();
 	
 
@@ -926,7 +926,7 @@ namespace CyreZo
 
 		private static void InstShowImage(RoundForm objForm, MessageBoxIcon msgIcons)
 		{
-			Image imgPath = null;
+			Image imgIcon = null;
 			PictureBox pictBox = new PictureBox();
 			pictBox.Left = ICON_LEFT;
 			pictBox.Top = ICON_TOP; 
@@ -936,22 +936,22 @@ namespace CyreZo
 			{
 				case "Asterisk":
 				case "Information":
-					imgPath = imgInfoPath;
+					imgIcon = imgInfo;
 					break;
 				case "Error":
 				case "Hand":
 				case "Stop":
-					imgPath = imgErrorPath;
+					imgIcon = imgError;
 					break;
 				case "Exclamation":
 				case "Warning":
-					imgPath = imgExclamationPath;
+					imgIcon = imgExclamation;
 					break;
 				case "Question":
-					imgPath = imgQuestionPath;
+					imgIcon = imgQuestion;
 					break;
 				default:
-					imgPath = imgInfoPath;
+					imgIcon = imgInfo;
 					break;
 
 			}
@@ -959,7 +959,7 @@ namespace CyreZo
 			pictBox.SizeMode = PictureBoxSizeMode.AutoSize;
 			pictBox.Width = 60;
 			pictBox.Height = 60;
-			pictBox.Image = imgPath;
+			pictBox.Image = imgIcon;
 			pictBox.Focus();
 		}
 

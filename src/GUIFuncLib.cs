@@ -301,9 +301,9 @@ namespace CyreZo
 					    }
 				    }
 			    
-				    foreach(string footloose in contactsRef.Keys)
+				    foreach(string strKey in contactsRef.Keys)
 				    {
-					    Contact acontact = contactsRef[footloose];
+					    Contact acontact = contactsRef[strKey];
 					    // Double quotes are removed from the display name. A name that is blank
 					    // after trimming is skipped.
 					    trnChild = new TreeNode(acontact.ContactName.Replace("\"",""));
@@ -342,10 +342,10 @@ namespace CyreZo
 	    public static TreeNode GetNodeByCaption(TreeNode parentNode, string captionOfNode)
 	    {
 		    TreeNode result = null;
-		    foreach(TreeNode footloose in parentNode.Nodes)
-			    if(footloose.Text == captionOfNode)
+		    foreach(TreeNode trnNode in parentNode.Nodes)
+			    if(trnNode.Text == captionOfNode)
 			    {
-				    result = footloose;
+				    result = trnNode;
 				    break;
 			    }
 		    return result;
@@ -913,10 +913,10 @@ namespace CyreZo
 			}
 			else if (objFrequency == PrefFrequency.WEEKLY)
 			{
-				GregorianCalendar calender = new GregorianCalendar(GregorianCalendarTypes.USEnglish);
+				GregorianCalendar calendar = new GregorianCalendar(GregorianCalendarTypes.USEnglish);
 				// Weeks start on the weekday of January 1 of that year. The name uses no zero
 				// padding, so week 5 gives "W5_" followed by the year and ".txt".
-				int weekOfYear = calender.GetWeekOfYear(dtObj, CalendarWeekRule.FirstDay, new DateTime(dtObj.Year, 1, 1).DayOfWeek);
+				int weekOfYear = calendar.GetWeekOfYear(dtObj, CalendarWeekRule.FirstDay, new DateTime(dtObj.Year, 1, 1).DayOfWeek);
 				logFileName = weekOfYear + "/" + dtObj.Year;
 				logFileName = "W" + logFileName.Replace("/", "_") + ".txt";
 			}

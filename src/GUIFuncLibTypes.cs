@@ -295,7 +295,7 @@ namespace CyreZo
 		public static extern void SetWindowText (int intHandle, string strTitle);
 		#endregion
 		
-		#region Get Wondow Text
+		#region Get Window Text
 
 		/// <summary>
 		/// Gets the specified window's title bar.

@@ -480,7 +480,7 @@ namespace CyreZo
 		{
 			IntPtr hStore = IntPtr.Zero;
 			IntPtr hCert = IntPtr.Zero;
-			X509Certificate tcRtCert = null;
+			X509Certificate objCert = null;
 			X509CertificateCollection hcRetValue = new X509CertificateCollection();
 			try
 			{
@@ -491,9 +491,9 @@ namespace CyreZo
 					{
 						if (hCert != IntPtr.Zero)
 						{
-							tcRtCert = new X509Certificate(hCert);
-							if (tcRtCert != null)
-								hcRetValue.Add(tcRtCert);
+							objCert = new X509Certificate(hCert);
+							if (objCert != null)
+								hcRetValue.Add(objCert);
 						}
 					}
 				}
@@ -643,7 +643,7 @@ namespace CyreZo
 		private static string[] getENHANCED_KEY_USAGE(IntPtr pExten)
 		{
 			string[] retValue = null;
-			string strSV = "";
+			string strUsage = "";
 
 			CERT_ENHKEY_USAGE ceu = (CERT_ENHKEY_USAGE)System.Runtime.InteropServices.Marshal.PtrToStructure(pExten, typeof(CERT_ENHKEY_USAGE));
 			int c = ceu.cUsageIdentifier;
@@ -655,10 +655,10 @@ namespace CyreZo
 			for (int i = 0; i < c; i++)
 			{
 				p = Marshal.ReadIntPtr(start, 0);
-				strSV = Marshal.PtrToStringAnsi(p);
-				Console.WriteLine("  {0} ", strSV);
+				strUsage = Marshal.PtrToStringAnsi(p);
+				Console.WriteLine("  {0} ", strUsage);
 				start = (IntPtr)((long)start + IntPtr.Size);
-				retValue[i] = strSV;
+				retValue[i] = strUsage;
 			}
 
 			return retValue;
