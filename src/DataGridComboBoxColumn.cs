@@ -299,9 +299,9 @@ namespace CyreZo
                     {
                         // The editor is inset by one pixel on each side to leave the cell border
                         // visible. A 100x20 cell at (10,40) gets an editor at (11,41) sized 98x18.
-                        m_cmbCtrl.Bounds = new Rectangle(bounds.X + 1,
-                            bounds.Y + 1,
-                            bounds.Width - 2, bounds.Height - 2);
+                        m_cmbCtrl.Bounds = new Rectangle(bounds.X + INT_SEMI_MARGIN,
+                            bounds.Y + INT_SEMI_MARGIN,
+                            bounds.Width - INT_FULL_MARGIN, bounds.Height - INT_FULL_MARGIN);
                         m_cmbCtrl.Text = strSource;
                         m_cmbCtrl.Visible = true;
                         // The handler is attached only after the cell text is loaded, so loading
@@ -340,9 +340,9 @@ namespace CyreZo
                 {
                     if (cellIsVisible)
                     {
-                        m_txtCtrl.Bounds = new Rectangle(bounds.X + 1,
-                            bounds.Y + 1,
-                            bounds.Width - 2, bounds.Height - 2);
+                        m_txtCtrl.Bounds = new Rectangle(bounds.X + INT_SEMI_MARGIN,
+                            bounds.Y + INT_SEMI_MARGIN,
+                            bounds.Width - INT_FULL_MARGIN, bounds.Height - INT_FULL_MARGIN);
                         m_txtCtrl.Text = strSource;
                         m_txtCtrl.Visible = true;
                         m_txtCtrl.Focus();
@@ -383,7 +383,7 @@ namespace CyreZo
         {
             // The extra 2 pixels match the one-pixel inset used in Edit, so the combo fits at its
             // preferred height. A PreferredHeight of 21 gives rows of 23.
-            return new Size(Width, m_cmbCtrl.PreferredHeight + 2);
+            return new Size(Width, m_cmbCtrl.PreferredHeight + INT_FULL_MARGIN);
         }
 
         /// <summary>
@@ -391,7 +391,7 @@ namespace CyreZo
         /// </summary>
         protected override int GetMinimumHeight()
         {
-            return m_cmbCtrl.PreferredHeight + 2;
+            return m_cmbCtrl.PreferredHeight + INT_FULL_MARGIN;
         }
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace CyreZo
         /// </summary>
         protected override int GetPreferredHeight(Graphics g, object value)
         {
-            return m_cmbCtrl.PreferredHeight + 2;
+            return m_cmbCtrl.PreferredHeight + INT_FULL_MARGIN;
         }
 
         /// <summary>

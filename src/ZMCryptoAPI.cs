@@ -250,9 +250,9 @@ namespace CyreZo
 				hStore = Win32CryptoAPI.CertOpenSystemStore(IntPtr.Zero, strStoreName);
 				if (hStore != IntPtr.Zero)
 				{
-					// 0x00010000 is passed as the find type so that pb is read as a CRYPTOAPI_BLOB
+					// The SHA-1 hash find type makes pb be read as a CRYPTOAPI_BLOB
 					// holding the hash bytes.
-					hCert = Win32CryptoAPI.CertFindCertificateInStore(hStore, uintEncoding, 0, 0x00010000, pb, IntPtr.Zero);
+					hCert = Win32CryptoAPI.CertFindCertificateInStore(hStore, uintEncoding, 0, CertCompare.INT_CERT_FIND_SHA1_HASH, pb, IntPtr.Zero);
 					if (hCert != IntPtr.Zero)
 						retCert = new X509Certificate(hCert);
 				}
@@ -309,7 +309,7 @@ namespace CyreZo
 
 				if (hStore != IntPtr.Zero)
 				{
-					hCert = Win32CryptoAPI.CertFindCertificateInStore(hStore, uintEncoding, 0, 0x00010000, pb, IntPtr.Zero);
+					hCert = Win32CryptoAPI.CertFindCertificateInStore(hStore, uintEncoding, 0, CertCompare.INT_CERT_FIND_SHA1_HASH, pb, IntPtr.Zero);
 					if (hCert != IntPtr.Zero)
 						retCert = new X509Certificate(hCert);
 				}
@@ -403,10 +403,10 @@ namespace CyreZo
 						if (hCert != IntPtr.Zero)
 						{
 							strName = new StringBuilder(128);
-							// Type 4 asks for the simple display name and flag 1 for the issuer's
+							// The simple display name is asked for, and the issuer flag gives the issuer's
 							// name rather than the subject's; the 128-character buffer bounds the
 							// returned text.
-							int size = Win32CryptoAPI.CertGetNameString(hCert, 4, 1, IntPtr.Zero, strName, 128);
+							int size = Win32CryptoAPI.CertGetNameString(hCert, CertName.INT_CERT_NAME_SIMPLE_DISPLAY_TYPE, CertName.INT_CERT_NAME_ISSUER_FLAG, IntPtr.Zero, strName, 128);
 							if (size > 0)
 								if (!htRes.ContainsKey(strName.ToString()))
 									htRes.Add(strName.ToString(), new X509Certificate(hCert));
@@ -450,7 +450,7 @@ namespace CyreZo
 						if (hCert != IntPtr.Zero)
 						{
 							strName = new StringBuilder(128);
-							int size = Win32CryptoAPI.CertGetNameString(hCert, 4, 1, IntPtr.Zero, strName, 128);
+							int size = Win32CryptoAPI.CertGetNameString(hCert, CertName.INT_CERT_NAME_SIMPLE_DISPLAY_TYPE, CertName.INT_CERT_NAME_ISSUER_FLAG, IntPtr.Zero, strName, 128);
 							if (size > 0)
 								ralRes.Add(strName.ToString());
 						}
@@ -574,10 +574,10 @@ namespace CyreZo
 									// The first decode call passes a null buffer only to learn the
 									// needed size in cbData; the second call decodes into a buffer
 									// of exactly that size.
-									if (Win32CryptoAPI.CryptDecodeObject(0x00010001, extensionOID[i], ext.pbData, (uint)ext.cbData, 0, IntPtr.Zero, ref cbData))
+									if (Win32CryptoAPI.CryptDecodeObject(CertEncoding.UINT_X509_ASN_ENCODING | CertEncoding.UINT_PKCS_7_ASN_ENCODING, extensionOID[i], ext.pbData, (uint)ext.cbData, 0, IntPtr.Zero, ref cbData))
 									{
 										pvData = Marshal.AllocHGlobal((int)cbData);
-										if (Win32CryptoAPI.CryptDecodeObject(0x00010001, extensionOID[i], ext.pbData, (uint)ext.cbData, 0, pvData, ref cbData))
+										if (Win32CryptoAPI.CryptDecodeObject(CertEncoding.UINT_X509_ASN_ENCODING | CertEncoding.UINT_PKCS_7_ASN_ENCODING, extensionOID[i], ext.pbData, (uint)ext.cbData, 0, pvData, ref cbData))
 										{
 											switch (OIDNAMES[i])
 											{
