@@ -195,7 +195,7 @@ namespace CyreZo
 			try
 			{
 				app = new Outlook.Application();
-				ns = (Outlook.NameSpace) app.GetNamespace("MAPI");
+				ns = app.GetNamespace("MAPI");
 				ns.Logon(null,null,false,false);
 
 				// NOTE: We have to cast the Outlook.MailItem for explicit Display method fo Multiple Inspectors. Object library 9 defines it otherwise.

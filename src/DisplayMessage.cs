@@ -61,7 +61,7 @@ namespace CyreZo
 			try
 			{
 				ImgButton objButton = (ImgButton)sender; 
-				String strCaption = objButton.Caption.ToString().Trim(); 
+				String strCaption = objButton.Caption.Trim(); 
 
 				// Buttons are matched by their caption against the localized strings, so a caption
 				// that matches none of these leaves DialogResult unchanged. A custom button whose
@@ -111,7 +111,7 @@ namespace CyreZo
 				objRootForm = (RoundForm)((ImgButton)sender).FindForm();
 
 				ImgButton objButton = (ImgButton)sender; 
-				String strCaption = objButton.Caption.ToString().Trim(); 
+				String strCaption = objButton.Caption.Trim(); 
 
 				if (strCaption == objLanguageManager.getString(Common.Abort))
 					objRootForm.DialogResult = DialogResult.Abort; 
@@ -233,8 +233,7 @@ namespace CyreZo
 
 			// An empty context menu replaces the default one, so the right-click menu has no
 			// items.
-			ContextMenu objContext = new ContextMenu();
-			txtMessage.ContextMenu = objContext;
+			txtMessage.ContextMenu = new ContextMenu();
 			txtMessage.SelectionLength = 0;
 
 			objRoundForm.Controls.Add(txtMessage);
@@ -270,8 +269,7 @@ namespace CyreZo
 				txtMessage.SelectionLength = 0;
 			}
 
-			ContextMenu objContext = new ContextMenu();
-			txtMessage.ContextMenu = objContext;
+			txtMessage.ContextMenu = new ContextMenu();
 
 			objForm.Controls.Add(txtMessage);
 
@@ -304,8 +302,7 @@ namespace CyreZo
 				txtMessage.SelectionLength = 0;
 			}
 
-			ContextMenu objContext = new ContextMenu();
-			txtMessage.ContextMenu = objContext;
+			txtMessage.ContextMenu = new ContextMenu();
 
 			objForm.Controls.Add(txtMessage);
 
@@ -411,8 +408,7 @@ namespace CyreZo
 
 				// Reading Handle creates the native window, which SetForegroundWindow needs before
 				// the form is shown.
-				IntPtr intptrHandle=objMsgBoxForm.Handle;
-				GUIWin32Lib.SetForegroundWindow(intptrHandle);				
+				GUIWin32Lib.SetForegroundWindow(objMsgBoxForm.Handle);				
 
 				objMsgBoxForm.MaximizeBox=false;
 				objMsgBoxForm.MinimizeBox=false;
@@ -537,8 +533,7 @@ namespace CyreZo
 
 				InstDoImageAdjustments(objMsgBoxForm, msgIcons);
 
-				IntPtr intptrHandle=objMsgBoxForm.Handle;
-				GUIWin32Lib.SetForegroundWindow(intptrHandle);				
+				GUIWin32Lib.SetForegroundWindow(objMsgBoxForm.Handle);				
 				
 				objMsgBoxForm.TopMost = true;
 
@@ -574,8 +569,7 @@ namespace CyreZo
 
 			InstDoImageAdjustments(objMsgBoxForm, msgIcons);
 
-			IntPtr intptrHandle=objMsgBoxForm.Handle;
-			GUIWin32Lib.SetForegroundWindow(intptrHandle);	
+			GUIWin32Lib.SetForegroundWindow(objMsgBoxForm.Handle);	
 
 			objMsgBoxForm.TopMost = true;
 
@@ -621,8 +615,7 @@ namespace CyreZo
 
 			InstDoImageAdjustments(objMsgBoxForm, msgIcons);
 
-			IntPtr intptrHandle=objMsgBoxForm.Handle;
-			GUIWin32Lib.SetForegroundWindow(intptrHandle);	
+			GUIWin32Lib.SetForegroundWindow(objMsgBoxForm.Handle);	
 			
 			objMsgBoxForm.MaximizeBox=false;
 			objMsgBoxForm.MinimizeBox=false;

@@ -657,7 +657,7 @@ namespace CyreZo
 				p = Marshal.ReadIntPtr(start, 0);
 				strUsage = Marshal.PtrToStringAnsi(p);
 				Console.WriteLine("  {0} ", strUsage);
-				start = (IntPtr)((long)start + IntPtr.Size);
+				start = start + IntPtr.Size;
 				retValue[i] = strUsage;
 			}
 
